@@ -1,0 +1,22 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class PlayerNeedsGauge : MonoBehaviour
+{
+    public PlayerNeeds player;
+    public Image hungerBar;
+    public Image thirstBar;
+    public Image sleepBar;
+    public Image funBar;
+
+    /// <summary>
+    /// Image.fillAmount clamps to 0 to 1, so over-full or negative needs show as a full or empty
+    /// bar.
+    /// </summary>
+    public void LateUpdate() {
+        hungerBar.fillAmount = (float)player.playerHunger;
+        thirstBar.fillAmount = (float)player.playerThirst;
+        sleepBar.fillAmount = (float)player.playerSleep;
+        funBar.fillAmount = (float)player.playerFun;
+    }
+}
