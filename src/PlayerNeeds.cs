@@ -38,9 +38,8 @@ public class PlayerNeeds : MonoBehaviour
         _connection = new SqliteConnection(connectionString);
         _connection.Open();
 
+        PlayerId = PlayerPrefs.GetInt("playerid");
         _command = _connection.CreateCommand();
-        // PlayerId is the Inspector value here, not the playerid PlayerPrefs value that PlayerInfo
-        // uses.
         _command.CommandText = string.Format("SELECT Hunger, Thirst, Sleep, Fun FROM PlayerInfo WHERE Player_id = {0}", PlayerId);
         _reader = _command.ExecuteReader();
         while (_reader.Read())
