@@ -1,4 +1,4 @@
-using System;
+using System.Globalization;
 using Xunit;
 
 /// <summary>
@@ -33,8 +33,8 @@ public class RuleTests : GameTest
     {
         NewPet("Cat", "Green", "Lazy");
         Play("load Saves", "PlayerInfGoTo 1", "wait 10", "Save");
-        double hunger = 1 - double.Parse(Sql("SELECT Hunger FROM PlayerInfo WHERE Player_id = @p0", 1), System.Globalization.CultureInfo.InvariantCulture);
-        double thirst = 1 - double.Parse(Sql("SELECT Thirst FROM PlayerInfo WHERE Player_id = @p0", 1), System.Globalization.CultureInfo.InvariantCulture);
+        double hunger = 1 - double.Parse(Sql("SELECT Hunger FROM PlayerInfo WHERE Player_id = @p0", 1), CultureInfo.InvariantCulture);
+        double thirst = 1 - double.Parse(Sql("SELECT Thirst FROM PlayerInfo WHERE Player_id = @p0", 1), CultureInfo.InvariantCulture);
         Assert.InRange(hunger / thirst, 2.4, 2.6);
     }
 }
