@@ -27,8 +27,16 @@ namespace DG.Tweening
                 onStart?.Invoke();
             }
             float left = duration - elapsed;
-            elapsed = dt >= left ? duration : elapsed + dt;
-            dt = dt >= left ? dt - left : 0f;
+            if (dt >= left)
+            {
+                elapsed = duration;
+                dt -= left;
+            }
+            else
+            {
+                elapsed += dt;
+                dt = 0f;
+            }
             onUpdate?.Invoke(duration > 0f ? elapsed / duration : 1f);
             return elapsed >= duration;
         }
