@@ -36,6 +36,7 @@ public class CheckMoney : MonoBehaviour
                 // balance starts at 0.
                 number = _reader.GetInt32(0);
             }
+            _reader.Close();
 
             // Each snake point is worth 100 coins, e.g. a score of 7 adds 700.
             number = number + PlayerPrefs.GetInt("snakeScore")*100;
@@ -67,5 +68,10 @@ public class CheckMoney : MonoBehaviour
             }
         _reader.Close();
         
+    }
+
+    void OnDestroy()
+    {
+        _connection.Close();
     }
 }

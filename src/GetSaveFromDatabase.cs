@@ -116,4 +116,9 @@ public class GetSaveFromDatabase : MonoBehaviour
         PlayerPrefs.SetInt("playerid", i);
         goTo.GoToMainScreen();
     }
+
+    private void OnDestroy()
+    {
+        _connection.Close();
+    }
 }

@@ -67,6 +67,7 @@ public class InventoryItemPanel : MonoBehaviour
                 {
                     number = _reader.GetInt32(0);
                 }
+                _reader.Close();
                 // The effect is applied only after the count is written back, and only when at
                 // least one item was left.
                 if(number > 0){
@@ -87,6 +88,7 @@ public class InventoryItemPanel : MonoBehaviour
                 {
                     number = _reader.GetInt32(0);
                 }
+                _reader.Close();
                 if(number > 0){
                     number--;
                     _command = _connection.CreateCommand();
@@ -105,6 +107,7 @@ public class InventoryItemPanel : MonoBehaviour
                 {
                     number = _reader.GetInt32(0);
                 }
+                _reader.Close();
                 if(number > 0){
                     number--;
                     _command = _connection.CreateCommand();
@@ -125,6 +128,7 @@ public class InventoryItemPanel : MonoBehaviour
                 {
                     number = _reader.GetInt32(0);
                 }
+                _reader.Close();
 
                 if(number > 0){
                     number--;
@@ -144,6 +148,7 @@ public class InventoryItemPanel : MonoBehaviour
                 {
                     number = _reader.GetInt32(0);
                 }
+                _reader.Close();
 
                 if(number > 0){
                     number--;
@@ -163,6 +168,7 @@ public class InventoryItemPanel : MonoBehaviour
                 {
                     number = _reader.GetInt32(0);
                 }
+                _reader.Close();
 
                 if(number > 0){
                     number--;
@@ -182,6 +188,7 @@ public class InventoryItemPanel : MonoBehaviour
                 {
                     number = _reader.GetInt32(0);
                 }
+                _reader.Close();
 
                 if(number > 0){
                     number--;
@@ -201,6 +208,7 @@ public class InventoryItemPanel : MonoBehaviour
                 {
                     number = _reader.GetInt32(0);
                 }
+                _reader.Close();
 
                 if(number > 0){
                     number--;
@@ -220,6 +228,7 @@ public class InventoryItemPanel : MonoBehaviour
                 {
                     number = _reader.GetInt32(0);
                 }
+                _reader.Close();
 
                 if(number > 0){
                     number--;
@@ -239,6 +248,7 @@ public class InventoryItemPanel : MonoBehaviour
                 {
                     number = _reader.GetInt32(0);
                 }
+                _reader.Close();
 
                 if(number > 0){
                     number--;
@@ -258,6 +268,7 @@ public class InventoryItemPanel : MonoBehaviour
                 {
                     number = _reader.GetInt32(0);
                 }
+                _reader.Close();
 
                 
                 if(number > 0){
@@ -271,4 +282,8 @@ public class InventoryItemPanel : MonoBehaviour
                 break;    
         }
     }            
+
+    private void OnDestroy(){
+        _connection.Close();
+    }
 }

@@ -50,4 +50,9 @@ public class ItemScripts : MonoBehaviour
     public void Water(){
         needs.playerThirst += 0.5f;
     }
+
+    void OnDestroy()
+    {
+        _connection.Close();
+    }
 }

@@ -27,4 +27,9 @@ public class MyDataBase : MonoBehaviour
         _command.CommandText = string.Format("INSERT INTO {0} ({1}) VALUES ({2})", table, columns, values);
         _command.ExecuteNonQuery();
     }
+
+    private void OnDestroy()
+    {
+        _connection.Close();
+    }
 }

@@ -133,5 +133,9 @@ public class PlayerInfo : MonoBehaviour
         _command.ExecuteNonQuery();
     }
 
+    private void OnDestroy()
+    {
+        _connection.Close();
+    }
 
 }

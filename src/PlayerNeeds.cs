@@ -112,4 +112,8 @@ public class PlayerNeeds : MonoBehaviour
         PlayerPrefs.SetString("Sleep", sleep);
         PlayerPrefs.SetString("Fun", fun);
     }
+
+    private void OnDestroy() {
+        _connection.Close();
+    }
 }

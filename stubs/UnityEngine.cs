@@ -446,12 +446,18 @@ namespace UnityEngine.SceneManagement
         }
 
         /// <summary>
-        /// Single replaces the loaded scenes and their objects; Additive adds one on top.
+        /// Single replaces the loaded scenes and their objects, calling OnDestroy on the started
+        /// components; Additive adds one on top.
         /// </summary>
         public static void LoadScene(string name, LoadSceneMode mode)
         {
             if (mode == LoadSceneMode.Single)
             {
+                foreach (MonoBehaviour behaviour in loaded.SelectMany(s => s.objects)
+                    .SelectMany(o => o.components.OfType<MonoBehaviour>()).Where(b => b.started).ToList())
+                {
+                    behaviour.Call("OnDestroy");
+                }
                 loaded.ForEach(s => s.isLoaded = false);
                 loaded.Clear();
             }
