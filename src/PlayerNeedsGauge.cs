@@ -14,9 +14,9 @@ public class PlayerNeedsGauge : MonoBehaviour
     /// bar.
     /// </summary>
     public void LateUpdate() {
-        hungerBar.fillAmount = (float)player.playerHunger;
-        thirstBar.fillAmount = (float)player.playerThirst;
-        sleepBar.fillAmount = (float)player.playerSleep;
-        funBar.fillAmount = (float)player.playerFun;
+        hungerBar.fillAmount = player.playerHunger;
+        thirstBar.fillAmount = player.playerThirst;
+        sleepBar.fillAmount = player.playerSleep;
+        funBar.fillAmount = player.playerFun;
     }
 }
