@@ -13,12 +13,9 @@ public class NewGameMenu : MonoBehaviour
 
     public void LateUpdate() {
 
-        string petColor = pt.petColor;
-        string petType = pt.petType;
-    
         // Same species and colour mapping as GetSaveFromDatabase; the three copies must be changed
         // together.
-        switch (petType){
+        switch (pt.petType){
             case "Cat":
                 PetImage.sprite = player.Cat;
                 break;
@@ -44,7 +41,7 @@ public class NewGameMenu : MonoBehaviour
                 PetImage.sprite = player.Invalid;
                 break;
         }
-        switch (petColor)
+        switch (pt.petColor)
         {
             case "White":
                 PetImage.color = new Color32(255, 255, 255, 255);

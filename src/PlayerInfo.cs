@@ -48,20 +48,18 @@ public class PlayerInfo : MonoBehaviour
 
     public void Update()
     {
-        string str = Type;
-
-        Debug.Log(str);
+        Debug.Log(Type);
         // Unlike the menus, an unknown species falls back to WTF here, not Invalid.
-        if (str == "Cat")
+        if (Type == "Cat")
         {
             spr.sprite = sprdb.Cat;
-        } else if (str == "Dog")
+        } else if (Type == "Dog")
         {
             spr.sprite = sprdb.Dog;
-        } else if (str == "Fox")
+        } else if (Type == "Fox")
         {
             spr.sprite = sprdb.Fox;
-        } else if (str == "Capy")
+        } else if (Type == "Capy")
         {
             spr.sprite = sprdb.Capy;
         } else

@@ -58,7 +58,6 @@ public class PlayerNeeds : MonoBehaviour
     }
 
     public void DecreaseNeeds() {
-        string personality = player.Personality;
         float hungerDec = 0.0001f;
         float thirstDec = 0.0001f;
         float sleepDec = 0.0001f;
@@ -66,7 +65,7 @@ public class PlayerNeeds : MonoBehaviour
 
         // Each personality speeds up one need to 2.5 times the base rate; Lazy and Athletic both
         // affect hunger.
-        switch(personality) {
+        switch(player.Personality) {
             case "None":
                 break;
 
