@@ -9,7 +9,7 @@ using System;
 /// </summary>
 public class CheckMoney : MonoBehaviour
 {
-    TextMeshProUGUI itemText;
+    TextMeshProUGUI moneyText;
 
     IDbConnection _connection;
     IDbCommand _command;
@@ -50,7 +50,7 @@ public class CheckMoney : MonoBehaviour
 
         }
 
-        itemText = GetComponentInChildren<TextMeshProUGUI>();
+        moneyText = GetComponentInChildren<TextMeshProUGUI>();
     }
 
     /// <summary>
@@ -64,7 +64,7 @@ public class CheckMoney : MonoBehaviour
         _reader = _command.ExecuteReader();
         while (_reader.Read())
             {
-                itemText.text = Convert.ToString(_reader.GetInt32(0));
+                moneyText.text = Convert.ToString(_reader.GetInt32(0));
             }
         _reader.Close();
         
