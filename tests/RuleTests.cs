@@ -2,7 +2,7 @@ using System.Globalization;
 using Xunit;
 
 /// <summary>
-/// The rules that the jobs rest on.
+/// The rules that the features rest on.
 /// </summary>
 public class RuleTests : GameTest
 {

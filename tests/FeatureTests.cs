@@ -3,9 +3,9 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// One test a job of the game, as the player plays it.
+/// One test a feature of the game, as the player plays it.
 /// </summary>
-public class JobTests : GameTest
+public class FeatureTests : GameTest
 {
     [Fact]
     public void NewPetIsPreviewedAndStoredAsChosen()
